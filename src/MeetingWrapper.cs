@@ -6,6 +6,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 internal sealed partial class MeetingWrapper
 {
+	private static readonly log4net.ILog Logger = log4net.LogManager.GetLogger(typeof(MeetingWrapper));
+
 	private readonly MeetingScheduler scheduler;
 
 	private readonly AppointmentContext context;
@@ -19,6 +21,14 @@ internal sealed partial class MeetingWrapper
 	/// wrapper for a key is kept.
 	/// </summary>
 	private static readonly Dictionary<string, MeetingWrapper> meetings = new Dictionary<string, MeetingWrapper>();
+
+	public MeetingWrapper(AppointmentItem appointment, MeetingScheduler scheduler)
+	{
+		this.scheduler = scheduler;
+		context = new AppointmentContext(appointment);
+		appointment.Open += OnOpen;
+		appointment.Write += OnWrite;
+	}
 
 	public bool IsDeleted()
 	{
@@ -147,7 +157,7 @@ internal sealed partial class MeetingWrapper
 	public void DeleteAppointment()
 	{
 		Logger.Error(ResourceStrings.LookupString(1245483306), null);
-		if (MessageBox.Show(string.Format(Resources.GetString(ResourceStrings.LookupString(1245483204)), context.GetMeetingId()), MessageBoxButtons.YesNo) == DialogResult.Yes)
+		if (MessageBox.Show(string.Format(Resources.GetString(ResourceStrings.LookupString(1245483204)), context.GetMeetingId()), string.Empty, MessageBoxButtons.YesNo) == DialogResult.Yes)
 		{
 			// The meeting is discarded before the appointment is deleted, while the context still
 			// refers to it.
@@ -155,6 +165,12 @@ internal sealed partial class MeetingWrapper
 			context.Appointment.Delete();
 			Logger.Info(ResourceStrings.LookupString(1245483244));
 		}
+	}
+
+	private void DiscardMeeting()
+	{
+		scheduler.RemoveMeeting(context);
+		SetDeleted(true);
 	}
 
 	private bool HasAppointmentChanged()
@@ -237,7 +253,7 @@ internal sealed partial class MeetingWrapper
 		catch (ScheduleException ex4)
 		{
 			meetingError = true;
-			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479210)), MessageBoxButtons.OK);
+			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479210)), string.Empty, MessageBoxButtons.OK);
 			Logger.Error(ResourceStrings.LookupString(1245483108), ex4);
 		}
 		catch (COMException ex)
@@ -262,7 +278,7 @@ internal sealed partial class MeetingWrapper
 		}
 		if (meetingError && IsDeleted() && !flag)
 		{
-			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479048)), MessageBoxButtons.OK);
+			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479048)), string.Empty, MessageBoxButtons.OK);
 		}
 	}
 }
