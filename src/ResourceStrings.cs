@@ -228,19 +228,19 @@ internal static partial class ResourceStrings
 					// The timestamp is folded in and then cancelled again by the later arithmetic.
 					// The shown code does not prove this, so keySeed must stay stable across calls
 					// for positions to resolve.
-					long timestamp = Clock.GetTimestamp();
+					long timestamp = System.Diagnostics.Stopwatch.GetTimestamp();
 					keyHash ^= (int)(uint)timestamp;
 					keyHash ^= (seed ^ -1169793454) + mask;
 					int mixed = keyHash;
 					int offset = seed + 1485519716 ^ mask;
 					Hashing.HashSeed hashSeed = new Hashing.HashSeed(-1485519697 - seed | mask);
 					hashSeed.State = mixed;
-					Enumerator<int> enumerator = ((Enumerable<int>)hashSeed).GetEnumerator();
+					System.Collections.Generic.IEnumerator<int> enumerator = ((System.Collections.Generic.IEnumerable<int>)hashSeed).GetEnumerator();
 					try
 					{
 						while (enumerator.MoveNext())
 						{
-							int item = enumerator.Current();
+							int item = enumerator.Current;
 							mixed ^= item - offset;
 							offset -= 3 + mixed >> 8;
 						}

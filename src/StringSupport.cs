@@ -10,31 +10,9 @@ internal enum CallerFlags
 	Internal = 8
 }
 
-internal static class Clock
-{
-	public static long GetTimestamp()
-	{
-		return System.Diagnostics.Stopwatch.GetTimestamp();
-	}
-}
-
-internal abstract class Enumerator<T>
-{
-	public abstract bool MoveNext();
-
-	public abstract T Current();
-
-	public abstract void Dispose();
-}
-
-internal abstract class Enumerable<T>
-{
-	public abstract Enumerator<T> GetEnumerator();
-}
-
 internal static class Hashing
 {
-	internal sealed class HashSeed : Enumerable<int>
+	internal sealed class HashSeed : System.Collections.Generic.IEnumerable<int>
 	{
 		public int State;
 
@@ -42,9 +20,14 @@ internal static class Hashing
 		{
 		}
 
-		public override Enumerator<int> GetEnumerator()
+		System.Collections.Generic.IEnumerator<int> System.Collections.Generic.IEnumerable<int>.GetEnumerator()
 		{
 			// The key schedule of the hidden strings is not written here (the project's rule).
+			throw new System.NotSupportedException();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
 			throw new System.NotSupportedException();
 		}
 	}
