@@ -12,7 +12,7 @@ internal sealed partial class MeetingWrapper
 
 	private readonly AppointmentContext context;
 
-	private Blizz.IBlizzScheduledMeeting2 meeting;
+	private IBlizzScheduledMeeting2 meeting;
 
 	private bool deleted;
 
@@ -40,7 +40,7 @@ internal sealed partial class MeetingWrapper
 		deleted = value;
 	}
 
-	public Blizz.IBlizzScheduledMeeting2 GetMeeting()
+	public IBlizzScheduledMeeting2 GetMeeting()
 	{
 		// Two attempts. A COMException clears the cached meeting so the next attempt looks it up
 		// again. One error code is rethrown at once.
@@ -48,21 +48,21 @@ internal sealed partial class MeetingWrapper
 		{
 			try
 			{
-				bool flag = false;
+				bool attached = false;
 				try
 				{
-					flag = meeting != null && meeting.IsAttached;
+					attached = meeting != null && meeting.IsAttached;
 				}
 				catch (COMException ex)
 				{
 					// This error code is ignored while checking IsAttached. The meeting is then
-					// re-fetched because the check flag stays false.
+					// re-fetched because attached stays false.
 					if (ex.ErrorCode != -2147023174)
 					{
 						Logger.Info(ResourceStrings.LookupString(1245483724));
 					}
 				}
-				if (meeting == null || !flag || !scheduler.IsConnected())
+				if (meeting == null || !attached || !scheduler.IsConnected())
 				{
 					meeting = scheduler.FindMeeting(context);
 					if (meeting == null)
@@ -85,34 +85,24 @@ internal sealed partial class MeetingWrapper
 		throw new COMException();
 	}
 
-	public static void Register(AppointmentItem appointment, MeetingScheduler session)
+	public static void Register(AppointmentItem appointment, MeetingScheduler scheduler)
 	{
 		bool hasAppointment = appointment != null;
 		bool isOccurrence = hasAppointment && appointment.RecurrenceState == OlRecurrenceState.olApptOccurrence;
-		Logger.DebugFormat(ResourceStrings.LookupString(1245483663), new object[]
-		{
-			hasAppointment,
-			isOccurrence
-		});
+		Logger.DebugFormat(ResourceStrings.LookupString(1245483663), hasAppointment, isOccurrence);
 		// Single occurrences of a series are not registered. Only the master or a plain
 		// appointment is.
 		if (!hasAppointment || isOccurrence)
 		{
 			return;
 		}
-		string text = AppointmentKeys.GetKey(appointment);
-		Logger.DebugFormat(ResourceStrings.LookupString(1245483592), new object[]
+		string key = AppointmentKeys.GetKey(appointment);
+		Logger.DebugFormat(ResourceStrings.LookupString(1245483592), key);
+		if (!meetings.ContainsKey(key))
 		{
-			text
-		});
-		if (!meetings.ContainsKey(text))
-		{
-			meetings.Add(text, new MeetingWrapper(appointment, session));
+			meetings.Add(key, new MeetingWrapper(appointment, scheduler));
 		}
-		Logger.InfoFormat(ResourceStrings.LookupString(1245483624), new object[]
-		{
-			meetings.Count
-		});
+		Logger.InfoFormat(ResourceStrings.LookupString(1245483624), meetings.Count);
 	}
 
 	public static MeetingWrapper Find(AppointmentItem appointment)
@@ -127,14 +117,14 @@ internal sealed partial class MeetingWrapper
 
 	private string FormatBody(string body)
 	{
-		string text = context.GetMeetingId().Replace(ResourceStrings.LookupString(1245483634), string.Empty);
-		string text2 = scheduler.GetText(BlizzTextResourceID.BlizzTextResourceIDMeetingURLPrefix) + text;
-		string text3 = context.Appointment.StartTimeZone.Name;
-		int num = text3.IndexOf(ResourceStrings.LookupString(1245485564));
+		string strippedMeetingId = context.GetMeetingId().Replace(ResourceStrings.LookupString(1245483634), string.Empty);
+		string meetingUrl = scheduler.GetText(BlizzTextResourceID.BlizzTextResourceIDMeetingURLPrefix) + strippedMeetingId;
+		string timeZoneName = context.Appointment.StartTimeZone.Name;
+		int separatorIndex = timeZoneName.IndexOf(ResourceStrings.LookupString(1245485564));
 		// Keeps the time zone name up to and including the separator, only when it occurs after
 		// position 0.
-		text3 = ((num > 0) ? text3.Substring(0, num + 1) : text3);
-		return body.Replace(ResourceStrings.LookupString(1245483530), ResourceStrings.LookupString(1245483525)).Replace(ResourceStrings.LookupString(1245483549), context.GetMeetingId()).Replace(ResourceStrings.LookupString(1245483563), text2)
+		timeZoneName = ((separatorIndex > 0) ? timeZoneName.Substring(0, separatorIndex + 1) : timeZoneName);
+		return body.Replace(ResourceStrings.LookupString(1245483530), ResourceStrings.LookupString(1245483525)).Replace(ResourceStrings.LookupString(1245483549), context.GetMeetingId()).Replace(ResourceStrings.LookupString(1245483563), meetingUrl)
 			.Replace(ResourceStrings.LookupString(1245483581), string.Empty)
 			.Replace(ResourceStrings.LookupString(1245483456), string.Empty)
 			.Replace(ResourceStrings.LookupString(1245483499), context.Appointment.Session.CurrentUser.Name)
@@ -143,7 +133,7 @@ internal sealed partial class MeetingWrapper
 			.Replace(ResourceStrings.LookupString(1245483434), context.Appointment.Start.ToString(ResourceStrings.LookupString(1245483454)))
 			.Replace(ResourceStrings.LookupString(1245483446), context.Appointment.Start.ToString(ResourceStrings.LookupString(1245483354)))
 			.Replace(ResourceStrings.LookupString(1245483346), context.Appointment.End.ToString(ResourceStrings.LookupString(1245483354)))
-			.Replace(ResourceStrings.LookupString(1245483364), context.Appointment.StartTimeZone.ID + ResourceStrings.LookupString(1245483273) + text3);
+			.Replace(ResourceStrings.LookupString(1245483364), context.Appointment.StartTimeZone.ID + ResourceStrings.LookupString(1245483273) + timeZoneName);
 	}
 
 	private void RefreshRecipients()
@@ -177,12 +167,12 @@ internal sealed partial class MeetingWrapper
 	{
 		// True when the appointment was deleted or its subject, start, end or recurrence differs
 		// from the meeting. Each GetMeeting call may re-fetch it.
-		return (((((IsDeleted() || string.CompareOrdinal(context.Appointment.Subject, GetMeeting().Subject) != 0) ? true : false) || DateTime.Compare(context.Appointment.StartUTC, GetMeeting().StartTimeUtc) != 0) ? true : false) || DateTime.Compare(context.Appointment.EndUTC, GetMeeting().EndTimeUtc) != 0) || context.Appointment.IsRecurring != GetMeeting().SaveForReUse;
+		return IsDeleted() || string.CompareOrdinal(context.Appointment.Subject, GetMeeting().Subject) != 0 || DateTime.Compare(context.Appointment.StartUTC, GetMeeting().StartTimeUtc) != 0 || DateTime.Compare(context.Appointment.EndUTC, GetMeeting().EndTimeUtc) != 0 || context.Appointment.IsRecurring != GetMeeting().SaveForReUse;
 	}
 
 	private bool HasMeetingChanged()
 	{
-		return !IsDeleted() && (((string.CompareOrdinal(context.GetSubject(), GetMeeting().Subject) != 0) ? true : false) || DateTime.Compare(context.GetStartUtc(), GetMeeting().StartTimeUtc) != 0 || DateTime.Compare(context.GetEndUtc(), GetMeeting().EndTimeUtc) != 0);
+		return !IsDeleted() && (string.CompareOrdinal(context.GetSubject(), GetMeeting().Subject) != 0 || DateTime.Compare(context.GetStartUtc(), GetMeeting().StartTimeUtc) != 0 || DateTime.Compare(context.GetEndUtc(), GetMeeting().EndTimeUtc) != 0);
 	}
 
 	public void CopyFromAppointment()
@@ -197,8 +187,8 @@ internal sealed partial class MeetingWrapper
 		{
 			// Removes the service's default-subject text from the appointment subject so it is not
 			// stored twice.
-			string text = scheduler.GetText(BlizzTextResourceID.BlizzTextResourceIDMeetingDefaultSubject).Replace(ResourceStrings.LookupString(1245483849), string.Empty).Trim();
-			string subject = context.Appointment.Subject.Replace(text, string.Empty);
+			string defaultSubject = scheduler.GetText(BlizzTextResourceID.BlizzTextResourceIDMeetingDefaultSubject).Replace(ResourceStrings.LookupString(1245483849), string.Empty).Trim();
+			string subject = context.Appointment.Subject.Replace(defaultSubject, string.Empty);
 			GetMeeting().Subject = subject.Trim();
 			if (string.IsNullOrEmpty(GetMeeting().Subject))
 			{
@@ -229,15 +219,15 @@ internal sealed partial class MeetingWrapper
 		context.SetRecurring(context.Appointment.IsRecurring);
 	}
 
-	private void OnOpen(ref bool meetingError)
+	private void OnOpen(ref bool cancel)
 	{
 		Logger.Info(ResourceStrings.LookupString(1245483194));
 	}
 
-	private void OnWrite(ref bool meetingError)
+	private void OnWrite(ref bool cancel)
 	{
 		Logger.Info(ResourceStrings.LookupString(1245483078));
-		bool flag = false;
+		bool aborted = false;
 		try
 		{
 			if (!IsDeleted() && HasAppointmentChanged())
@@ -247,22 +237,22 @@ internal sealed partial class MeetingWrapper
 		}
 		catch (MeetingNotFoundException)
 		{
-			meetingError = true;
+			cancel = true;
 			DeleteAppointment();
 		}
-		catch (ScheduleException ex4)
+		catch (ScheduleException ex)
 		{
-			meetingError = true;
+			cancel = true;
 			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479210)), string.Empty, MessageBoxButtons.OK);
-			Logger.Error(ResourceStrings.LookupString(1245483108), ex4);
+			Logger.Error(ResourceStrings.LookupString(1245483108), ex);
 		}
 		catch (COMException ex)
 		{
-			meetingError = true;
+			cancel = true;
 			// This COM error code is logged as info, and it also suppresses the deleted-meeting
 			// message below.
-			flag = ex.ErrorCode == -2147467260;
-			if (flag)
+			aborted = ex.ErrorCode == -2147467260;
+			if (aborted)
 			{
 				Logger.Info(ResourceStrings.LookupString(1245483068));
 			}
@@ -271,12 +261,12 @@ internal sealed partial class MeetingWrapper
 				Logger.Error(ResourceStrings.LookupString(1245491169), ex);
 			}
 		}
-		catch (System.Exception ex2)
+		catch (System.Exception ex)
 		{
-			meetingError = true;
-			Logger.Error(ResourceStrings.LookupString(1245491098), ex2);
+			cancel = true;
+			Logger.Error(ResourceStrings.LookupString(1245491098), ex);
 		}
-		if (meetingError && IsDeleted() && !flag)
+		if (cancel && IsDeleted() && !aborted)
 		{
 			MessageBox.Show(Resources.GetString(ResourceStrings.LookupString(1245479048)), string.Empty, MessageBoxButtons.OK);
 		}
