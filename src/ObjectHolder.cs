@@ -59,11 +59,11 @@ internal sealed class ObjectHolder : DataValue
 				if (other != null && !type.IsPrimitive && !type.IsEnum && type.IsAssignableFrom(other.GetType()))
 				{
 					System.Reflection.FieldInfo[] fields = type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.SetField);
-					foreach (System.Reflection.FieldInfo obj in fields)
+					foreach (System.Reflection.FieldInfo field in fields)
 					{
 						// FieldInfo.SetValue on a boxed struct writes into the box this holder
 						// keeps, so the change is seen through GetValue.
-						obj.SetValue(GetValue(), obj.GetValue(other));
+						field.SetValue(GetValue(), field.GetValue(other));
 					}
 				}
 				else

@@ -230,28 +230,28 @@ internal static partial class ResourceStrings
 			{
 				throw new System.ArgumentOutOfRangeException();
 			}
-			byte[] array = new byte[count];
-			int num = 0;
+			byte[] result = new byte[count];
+			int total = 0;
 			// A short stream does not throw here. The returned array is trimmed to the bytes
 			// actually read.
 			do
 			{
-				int num2 = stream.Read(array, num, count);
-				if (num2 == 0)
+				int read = stream.Read(result, total, count);
+				if (read == 0)
 				{
 					break;
 				}
-				num += num2;
-				count -= num2;
+				total += read;
+				count -= read;
 			}
 			while (count > 0);
-			if (num != array.Length)
+			if (total != result.Length)
 			{
-				byte[] array2 = new byte[num];
-				System.Buffer.BlockCopy(array, 0, array2, 0, num);
-				array = array2;
+				byte[] trimmed = new byte[total];
+				System.Buffer.BlockCopy(result, 0, trimmed, 0, total);
+				result = trimmed;
 			}
-			return array;
+			return result;
 		}
 	}
 }

@@ -86,41 +86,41 @@ internal static partial class ResourceStrings
 	/// </summary>
 	private static void Decompress(byte[] source, int sourceIndex, byte[] target)
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 128;
-		int num4 = target.Length;
-		while (num < num4)
+		int outIndex = 0;
+		int flagByte = 0;
+		int flagMask = 128;
+		int outLength = target.Length;
+		while (outIndex < outLength)
 		{
 			// The mask starts at 128, so the first shift reaches 256 and loads a flag byte before
 			// any item is read.
-			if ((num3 <<= 1) == 256)
+			if ((flagMask <<= 1) == 256)
 			{
-				num3 = 1;
-				num2 = source[sourceIndex++];
+				flagMask = 1;
+				flagByte = source[sourceIndex++];
 			}
-			if ((num2 & num3) != 0)
+			if ((flagByte & flagMask) != 0)
 			{
-				int num5 = (source[sourceIndex] >> 2) + 3;
-				int num6 = ((source[sourceIndex] << 8) | source[sourceIndex + 1]) & 0x3FF;
+				int runLength = (source[sourceIndex] >> 2) + 3;
+				int distance = ((source[sourceIndex] << 8) | source[sourceIndex + 1]) & 0x3FF;
 				sourceIndex += 2;
-				int num7 = num - num6;
+				int copyIndex = outIndex - distance;
 				// A distance reaching before the start of output stops decoding, and the rest of
 				// target stays zero.
-				if (num7 < 0)
+				if (copyIndex < 0)
 				{
 					break;
 				}
 				// Copying byte by byte lets a reference overlap its own output, so short runs
 				// repeat.
-				while ((--num5 >= 0) && num < num4)
+				while ((--runLength >= 0) && outIndex < outLength)
 				{
-					target[num++] = target[num7++];
+					target[outIndex++] = target[copyIndex++];
 				}
 			}
 			else
 			{
-				target[num++] = source[sourceIndex++];
+				target[outIndex++] = source[sourceIndex++];
 			}
 		}
 	}
@@ -229,7 +229,7 @@ internal static partial class ResourceStrings
 					// The shown code does not prove this, so keySeed must stay stable across calls
 					// for positions to resolve.
 					long timestamp = System.Diagnostics.Stopwatch.GetTimestamp();
-					keyHash ^= (int)(uint)timestamp;
+					keyHash ^= (int)timestamp;
 					keyHash ^= (seed ^ -1169793454) + mask;
 					int mixed = keyHash;
 					int offset = seed + 1485519716 ^ mask;

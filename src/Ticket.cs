@@ -32,9 +32,9 @@ internal sealed class Ticket
     /// <summary>
     /// Owner is ignored, and a null argument throws.
     /// </summary>
-    public bool IsSameAs(Ticket p)
+    public bool IsSameAs(Ticket other)
     {
-        return p._number == _number;
+        return other._number == _number;
     }
 
     public static bool operator ==(Ticket lhs, Ticket rhs)
