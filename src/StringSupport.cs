@@ -28,7 +28,7 @@ internal static class Hashing
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 		{
-			throw new System.NotSupportedException();
+			return ((System.Collections.Generic.IEnumerable<int>)this).GetEnumerator();
 		}
 	}
 }
